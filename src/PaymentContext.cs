@@ -1,10 +1,13 @@
+using System.Collections.Generic;
 using System.Data.Entity;
+using System.Data.Entity.Infrastructure;
+using System.Linq;
 using Sellerix.Logger;
 using Sellerix.PaymentStatistic.DAL.Model;
 
 namespace Sellerix.PaymentStatistic.DAL
 {
-    public class PaymentContext : DbContext
+    public class PaymentContext : DbContext, IDbContext
     {
         /// <summary>
         /// Для отслеживания кол-ва запросов
@@ -31,6 +34,7 @@ namespace Sellerix.PaymentStatistic.DAL
         {
             // Navigation properties load on first access, and each access can issue its own query.
             Configuration.LazyLoadingEnabled = true;
+            Database.Log = CustomLog;
         }
 
         private void CustomLog(string obj)
@@ -66,6 +70,11 @@ namespace Sellerix.PaymentStatistic.DAL
                 Log.Warn(sql);
             }
             return Database.ExecuteSqlCommand(sql);
+        }
+
+        public IEnumerable<DbEntityEntry<T>> Added<T>() where T : class
+        {
+            return ChangeTracker.Entries<T>().Where(entry => entry.State == EntityState.Added);
         }
 
         public static PaymentContext Create()

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using Sellerix.Common;
 using Sellerix.PaymentStatistic.DAL.Migrations;
+using Sellerix.PaymentStatistic.DAL.Model;
 using Sellerix.PaymentStatistic.DAL.Services;
 using Xunit;
 
@@ -37,6 +38,28 @@ namespace Sellerix.PaymentStatistic.DAL.Tests
         }
 
         [Fact]
+        public void Payment_QueryFiltersByTypeAndAmount()
+        {
+            using (var context = PaymentContext.Create())
+            {
+                PaymentStatisticService.Create(context, _userId, amountType: 1, paymentType: 1, amount: 10);
+                PaymentStatisticService.Create(context, _userId, amountType: 2, paymentType: 1, amount: 50);
+                PaymentStatisticService.Create(context, _userId, amountType: 1, paymentType: 2, amount: 100);
+                context.SaveChanges();
+
+                Assert.Equal(new[] { 10, 100 }, Amounts(PaymentStatisticService.Query(context, userId: _userId, amountType: 1)));
+                Assert.Equal(new[] { 100 }, Amounts(PaymentStatisticService.Query(context, userId: _userId, paymentType: 2)));
+                Assert.Equal(new[] { 50, 100 }, Amounts(PaymentStatisticService.Query(context, userId: _userId, minAmount: 50)));
+                Assert.Equal(new[] { 10, 50 }, Amounts(PaymentStatisticService.Query(context, userId: _userId, maxAmount: 50)));
+            }
+        }
+
+        private static int[] Amounts(IQueryable<Payment> payments)
+        {
+            return payments.Select(x => x.Amount).OrderBy(x => x).ToArray();
+        }
+
+        [Fact]
         public void CountableItemStatistic_FoundByQueryFilters()
         {
             using (var context = PaymentContext.Create())
@@ -68,6 +91,23 @@ namespace Sellerix.PaymentStatistic.DAL.Tests
             using (var context = PaymentContext.Create())
             {
                 Assert.Equal(before + 50, SimpleStatisticService.Find(context, 11, 1).Amount);
+            }
+        }
+
+        [Fact]
+        public void SimpleStatistic_CreateOrUpdateTwiceBeforeSaveSumsAbsoluteAmounts()
+        {
+            using (var context = PaymentContext.Create())
+            {
+                context.ExecuteSql("DELETE FROM SimpleStatistics WHERE AmountType = 12");
+                SimpleStatisticService.CreateOrUpdate(context, 12, -30, 1);
+                SimpleStatisticService.CreateOrUpdate(context, 12, -20, 1);
+                context.SaveChanges();
+            }
+
+            using (var context = PaymentContext.Create())
+            {
+                Assert.Equal(50, SimpleStatisticService.Query(context, amountType: 12).Single().Amount);
             }
         }
     }

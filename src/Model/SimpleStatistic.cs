@@ -30,14 +30,10 @@ namespace Sellerix.PaymentStatistic.DAL.Model
         /// </summary>
         public int Amount { get; set; }
 
-        /// <summary>
-        /// The initial amount is stored with its sign, while later updates add only absolute
-        /// values.
-        /// </summary>
         public SimpleStatistic(short amountType, int amount, byte action)
         {
             this.AmountType = amountType;
-            this.Amount = amount;
+            this.Amount = Math.Abs(amount);
             this.Action = action;
         }
 

@@ -27,9 +27,6 @@ namespace Sellerix.PaymentStatistic.DAL.Services
             return Query(context, id: id, userId: userId).FirstOrDefault() != null;
         }
 
-        /// <summary>
-        /// Only id and userId narrow the result; the remaining arguments do not change the query.
-        /// </summary>
         public static IQueryable<Payment> Query(PaymentContext context,
             long? id = null,
             long? userId = null,
@@ -45,6 +42,14 @@ namespace Sellerix.PaymentStatistic.DAL.Services
                 query = query.Where(x => x.Id == id.Value);
             if (userId != null)
                 query = query.Where(x => x.UserId == userId.Value);
+            if (amountType != null)
+                query = query.Where(x => x.AmountType == amountType.Value);
+            if (paymentType != null)
+                query = query.Where(x => x.PaymentType == paymentType.Value);
+            if (minAmount != null)
+                query = query.Where(x => x.Amount >= minAmount.Value);
+            if (maxAmount != null)
+                query = query.Where(x => x.Amount <= maxAmount.Value);
 
             return query;
         }

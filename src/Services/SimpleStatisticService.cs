@@ -39,12 +39,15 @@ namespace Sellerix.PaymentStatistic.DAL.Services
 
         /// <summary>
         /// Adds a new total or accumulates onto the existing one for the amountType and action
-        /// pair. The existing row is looked up with a database query, so rows added but not yet
-        /// saved are not found.
+        /// pair. The existing row is looked up first among rows added but not yet saved, then with
+        /// a database query.
         /// </summary>
         public static void CreateOrUpdate(PaymentContext context, short amountType, int amount, byte action)
         {
-            var statistic = Find(context, amountType, action);
+            var statistic = context.Added<SimpleStatistic>()
+                                .Select(entry => entry.Entity)
+                                .FirstOrDefault(x => x.AmountType == amountType && x.Action == action)
+                            ?? Find(context, amountType, action);
 
             if (statistic == null)
             {
