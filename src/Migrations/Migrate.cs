@@ -1,4 +1,3 @@
-using System;
 using System.Data.Entity.Migrations;
 using System.Linq;
 using Sellerix.Logger;
@@ -15,7 +14,7 @@ namespace Sellerix.PaymentStatistic.DAL.Migrations
         /// </summary>
         protected static void RunMigrations<T>() where T : DbMigrationsConfiguration, new()
         {
-            var migrator = new DbMigrator((DbMigrationsConfiguration) Activator.CreateInstance(typeof(T)));
+            var migrator = new DbMigrator(new T());
 
             // Update is skipped when nothing is pending, so startup runs no migration work on an
             // up-to-date schema.
