@@ -37,10 +37,10 @@ namespace Sellerix.PaymentStatistic.DAL
             Database.Log = CustomLog;
         }
 
-        private void CustomLog(string obj)
+        private void CustomLog(string message)
         {
             _queryCount++;
-            Log.Debug(obj);
+            Log.Debug(message);
         }
 
         #region Tables
